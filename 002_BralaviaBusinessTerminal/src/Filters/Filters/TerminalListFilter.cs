@@ -1,0 +1,21 @@
+using Bralavia.Core.Interfaces.Filters;
+
+namespace Bralavia.Business.Terminal.Filters.Filters
+{
+    public class TerminalListFilter : IFilter
+    {
+        /// <summary>
+        /// These defaults always apply unless set to null, e.g. status = 3.
+        /// </summary>
+        public int? TerminalType { get; set; } = -2;
+        public int? Status { get; set; } = 3;
+        public int? Id { get; set; }
+        public string ExternalRequestId { get; set; }
+        public string Like_Name { get; set; }
+        /// <summary>
+        /// An Is_ property always emits a condition: true gives "IS NULL", false gives "IS Not
+        /// NULL".
+        /// </summary>
+        public bool Is_ExternalRequestId { get; set; }
+    }
+}
