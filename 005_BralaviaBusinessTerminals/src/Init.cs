@@ -5,23 +5,24 @@ using Bralavia.Business.Common.Adapters.Repositories;
 using Bralavia.Business.Common.UseCases.Interfaces;
 using Bralavia.Business.Common.UseCases.Interactors;
 using Bralavia.Business.Common.UseCases.Validators;
-using Bralavia.Business.Terminals.Adapters.Controllers;
-using Bralavia.Business.Terminals.Adapters.Controllers.MultiSite;
-using Bralavia.Business.Terminals.Adapters.Repositories;
-using Bralavia.Business.Terminals.Filters.Filters;
-using Bralavia.Business.Terminals.Interfaces.Controllers;
-using Bralavia.Business.Terminals.Interfaces.Dtos;
+using Bralavia.Business.Terminal.Adapters.Controllers;
+using Bralavia.Business.Terminal.Adapters.Controllers.MultiSite;
+using Bralavia.Business.Terminal.Adapters.Repositories;
+using Bralavia.Business.Terminal.Adapters.Services;
+using Bralavia.Business.Terminal.Filters.Filters;
+using Bralavia.Business.Terminal.Interfaces.Controllers;
+using Bralavia.Business.Terminal.Interfaces.Dtos;
 using Bralavia.Business.Terminal.Adapters.MoveToCore;
-using Bralavia.Business.Terminals.UseCases.Interactors;
-using Bralavia.Business.Terminals.UseCases.Interfaces;
-using Bralavia.Business.Terminals.UseCases.Validators;
+using Bralavia.Business.Terminal.UseCases.Interactors;
+using Bralavia.Business.Terminal.UseCases.Interfaces;
+using Bralavia.Business.Terminal.UseCases.Validators;
 
 using Bralavia.Core.Adapters.Entities;
 using Bralavia.Core.Adapters.Enums;
 using Bralavia.Core.Adapters.Interfaces;
 using Bralavia.Core.Infrastructure.Services;
 
-using CoreInterfaces = Bralavia.Business.Terminals.Interfaces.Interfaces;
+using CoreInterfaces = Bralavia.Business.Terminal.Interfaces.Interfaces;
 using Bralavia.Business.Common.Interfaces;
 using Bralavia.Business.Common.Interfaces.Dtos;
 using Bralavia.Core.UseCases.Interfaces;
@@ -66,6 +67,10 @@ namespace Bralavia.Business.Terminals
                                                             {typeof(IInteractorRequestHandler<InsertTerminalInDto, InsertTerminalOutDto>), typeof(InsertTerminalInteractor)},
                                                             {typeof(IInteractorRequestHandler<UpdateRequestExternalIdTerminalInDto, UpdateTerminalOutDto>), typeof(UpdateTerminalInteractor)},
                                                             {typeof(IInteractorRequestHandler<UpdateExternalRequestIdTerminalInDto, UpdateExternalRequestIdTerminalOutDto>), typeof(UpdateExternalRequestIdTerminalInteractor)},
+                                                            {typeof(IRules<ChangeTerminalInDto>), typeof(ChangeTerminalRules)},
+                                                            {typeof(IValidations<ChangeTerminalInDto>), typeof(ChangeTerminalValidations)},
+                                                            {typeof(IInteractorRequestHandler<ChangeTerminalInDto, ChangeTerminalOutDto>), typeof(ChangeTerminalInteractor)},
+                                                            {typeof(IInteractorRequestHandler<CurrentPlaySessionInDto, CurrentPlaySessionOutDto>), typeof(CurrentPlaySessionInteractor)},
                                                         })},
             { ModuleSegments.Common, new Dependencies(new Dictionary<System.Type, System.Type>
                                                         {
@@ -78,7 +83,16 @@ namespace Bralavia.Business.Terminals
                                                         })},
             { ModuleSegments.Controllers, new Dependencies(new Dictionary<System.Type, System.Type>
                                                         {
-                                                            {typeof(ITerminalAPIController), typeof(TerminalAPIController)}
+                                                            {typeof(ITerminalController), typeof(TerminalController)},
+                                                            {typeof(ITerminalPublicAPIController), typeof(TerminalPublicAPIController)},
+                                                            {typeof(CoreInterfaces.IPlaySessionRepository), typeof(PlaySessionRepository)},
+                                                            {typeof(IRules<ReserveTerminalInDto>), typeof(ReserveTerminalRules)},
+                                                            {typeof(IValidations<ReserveTerminalInDto>), typeof(ReserveTerminalValidations)},
+                                                            {typeof(IRules<GetTerminalByIdInDto>), typeof(PublicGetTerminalByIdRules)},
+                                                            {typeof(IValidations<GetTerminalByIdInDto>), typeof(PublicGetTerminalByIdValidations)},
+                                                            {typeof(IInteractorRequestHandler<ReserveTerminalInDto, ReserveTerminalOutDto>), typeof(ReserveTerminalInteractor)},
+                                                            {typeof(IInteractorRequestHandler<GetCurrentPlaySessionInDto, GetCurrentPlaySessionOutDto>), typeof(GetCurrentPlaySessionInteractor)},
+                                                            {typeof(IInteractorRequestHandler<GetTerminalByIdInDto, GetTerminalByIdOutDto>), typeof(PublicGetTerminalByIdInteractor)}
                                                         })},
             { ModuleSegments.Multisite, new Dependencies(new Dictionary<System.Type, System.Type>
                                                         {
@@ -89,12 +103,16 @@ namespace Bralavia.Business.Terminals
                                                             { typeof(CoreInterfaces.ITerminalRepository), typeof(TerminalRepository)},
 
                                                             { typeof(IInteractorRequestHandler<WebRequestInDto,GetTerminalOutDto>), typeof(MultiSiteWebRequestInteractor<GetTerminalOutDto>) },
-                                                            { typeof(IInteractorRequestHandler<WebRequestInDto,List<GetTerminalOutDto>>), typeof(MultiSiteWebRequestInteractor<List<GetTerminalOutDto>>) },
+                                                            { typeof(IInteractorRequestHandler<WebRequestInDto,GetTerminalListOutDto>), typeof(MultiSiteWebRequestInteractor<GetTerminalListOutDto>) },
                                                             { typeof(IInteractorRequestHandler<WebRequestInDto,InsertTerminalOutDto >), typeof(MultiSiteWebRequestInteractor<InsertTerminalOutDto>) },
                                                             { typeof(IInteractorRequestHandler<WebRequestInDto, UpdateTerminalOutDto>), typeof(MultiSiteWebRequestInteractor<UpdateTerminalOutDto>) },
                                                             { typeof(IInteractorRequestHandler<WebRequestInDto, UpdateExternalRequestIdTerminalOutDto >), typeof(MultiSiteWebRequestInteractor<UpdateExternalRequestIdTerminalOutDto>) },
+                                                            { typeof(IInteractorRequestHandler<WebRequestInDto, ChangeTerminalOutDto>), typeof(MultiSiteWebRequestInteractor<ChangeTerminalOutDto>) },
+                                                            { typeof(IInteractorRequestHandler<WebRequestInDto, GetTerminalPendingOutDto>), typeof(MultiSiteWebRequestInteractor<GetTerminalPendingOutDto>) },
+                                                            { typeof(IInteractorRequestHandler<WebRequestInDto, IEnumerable<GetTerminalPendingOutDto>>), typeof(MultiSiteWebRequestInteractor<IEnumerable<GetTerminalPendingOutDto>>) },
 
-                                                            {typeof(IMultiSiteTerminalAPIController), typeof(MultiSiteTerminalAPIController)}
+                                                            {typeof(IMultiSiteTerminalAPIController), typeof(MultiSiteTerminalAPIController)},
+                                                            {typeof(IMultiSiteTerminalUIController), typeof(MultiSiteTerminalPendingController)}
                                                         })},
         })
         {

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using System.Text;
 using Dapper;
 using Bralavia.Business.Terminal.Interfaces.Dtos.Internal;
@@ -102,6 +104,71 @@ namespace Bralavia.Business.Terminal.Adapters.Repositories
             }
 
             return dto;
+        }
+
+        /// <summary>
+        /// Matches on the terminals column named by field, which comes from the caller's fixed
+        /// map; the value is compared as text. Failures are logged and reported as false, as in
+        /// the id-or-name lookup.
+        /// </summary>
+        public bool GetTerminalExists(string field, string value)
+        {
+            try
+            {
+                using (IDbConnection sqlConnection = Connection.Connection())
+                using (IDbTransaction tr = sqlConnection.BeginTransaction())
+                {
+                    return tr.Connection.ExecuteScalar<int>(GetTerminalsByFieldQuery(field), new { Value = value }, transaction: tr) > 0;
+                }
+            }
+            catch (Exception e)
+            {
+                _logger.Exception(e);
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// The current play session of every terminal whose column named by field holds value.
+        /// </summary>
+        public IEnumerable<CurrentPlaySessionRepositoryDto> GetCurrentPlaySessions(string field, string value)
+        {
+            try
+            {
+                using (IDbConnection sqlConnection = Connection.Connection())
+                using (IDbTransaction tr = sqlConnection.BeginTransaction())
+                {
+                    return tr.Connection.Query<CurrentPlaySessionRepositoryDto>(GetCurrentPlaySessionsQuery(field), new { Value = value }, transaction: tr).ToList();
+                }
+            }
+            catch (Exception e)
+            {
+                _logger.Exception(e);
+                throw;
+            }
+        }
+
+        private string GetTerminalsByFieldQuery(string field)
+        {
+            return $" SELECT COUNT(*) FROM terminals WHERE CAST({field} AS varchar(50)) = @Value ";
+        }
+
+        private string GetCurrentPlaySessionsQuery(string field)
+        {
+            var sb = new StringBuilder();
+            sb.AppendLine(" SELECT   ps_play_session_id AS PlaySessionId,                               ");
+            sb.AppendLine("          ps_account_id AS AccountId,                                        ");
+            sb.AppendLine("          te_provider_id AS Provider,                                        ");
+            sb.AppendLine("          ar_name AS Area,                                                   ");
+            sb.AppendLine("          ISNULL(bk_name,'---') AS Bank,                                     ");
+            sb.AppendLine("          ISNULL(te_position,0) AS Position,                                 ");
+            sb.AppendLine("          ISNULL(te_floor_id,'') AS FloorId                                  ");
+            sb.AppendLine(" FROM     terminals                                                          ");
+            sb.AppendLine("     INNER JOIN play_sessions on ps_play_session_id = te_current_play_session_id ");
+            sb.AppendLine("     LEFT JOIN banks on te_bank_id = bk_bank_id                              ");
+            sb.AppendLine("     LEFT JOIN areas on bk_area_id = ar_area_id                              ");
+            sb.AppendLine($"     WHERE  CAST({field} AS varchar(50)) = @Value                           ");
+            return sb.ToString();
         }
 
         private string GetCurrentPlaySessionQuery()

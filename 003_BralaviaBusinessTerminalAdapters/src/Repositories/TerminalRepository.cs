@@ -864,8 +864,8 @@ SELECT te_terminal_id AS Id
             strSql.AppendLine(" WHERE PS_TERMINAL_ID = " + id);
             // The same formatted instant is compared against both start and finish, so a session
             // that began earlier but ended after dateTime is still counted.
-            strSql.AppendLine(" AND (    ( PS_STARTED >= CAST('" + dateTime.ToString("yyyy/MM/dd HH: mm:ss") + "' AS DATETIME))");
-            strSql.AppendLine(" OR ( PS_FINISHED >= CAST('" + dateTime.ToString("yyyy/MM/dd HH: mm:ss") + "' AS DATETIME))");
+            strSql.AppendLine(" AND (    ( PS_STARTED >= CAST('" + dateTime.ToString("yyyy/MM/dd HH:mm:ss") + "' AS DATETIME))");
+            strSql.AppendLine(" OR ( PS_FINISHED >= CAST('" + dateTime.ToString("yyyy/MM/dd HH:mm:ss") + "' AS DATETIME))");
             strSql.AppendLine(")");
 
             try

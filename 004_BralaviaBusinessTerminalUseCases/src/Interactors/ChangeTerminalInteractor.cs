@@ -73,7 +73,7 @@ namespace Bralavia.Business.Terminal.UseCases.Interactors
 
                 if (changeTerminalInDto.TerminalType == int.MinValue)
                 {
-                    changeTerminalInDto.Status = -2;
+                    changeTerminalInDto.TerminalType = -2;
                 }
 
 

@@ -111,6 +111,12 @@ namespace Bralavia.Business.Terminal.UseCases.Validators
             return _ok;
         }
 
+        public bool ValidateTitoCoinColectionIsFalse(TerminalInDto Terminal)
+        {
+            // Outside TITO behaviour CoinCollection must be false.
+            return _terminalCommonServices.IsTITOBehaviour() || (Terminal != null && Terminal.CoinCollection != true);
+        }
+
         public bool ValidateExternalID(TerminalInDto Terminal)
         {
             return Terminal != null && 

@@ -1,4 +1,4 @@
-using Bralavia.Business.Terminals.Filters.Filters;
+using Bralavia.Business.Terminal.Filters.Filters;
 using Bralavia.Business.Terminals.UseCases.Interfaces;
 using Bralavia.Business.Terminals.UseCases.Validators;
 

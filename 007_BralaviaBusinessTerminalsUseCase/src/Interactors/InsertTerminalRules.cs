@@ -1,4 +1,4 @@
-using Bralavia.Business.Terminals.Interfaces.Dtos;
+using Bralavia.Business.Terminal.Interfaces.Dtos;
 using Bralavia.Business.Terminals.UseCases.Interfaces;
 using Bralavia.Business.Terminals.UseCases.Validators;
 

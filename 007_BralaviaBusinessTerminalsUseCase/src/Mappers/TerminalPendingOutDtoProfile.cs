@@ -1,7 +1,7 @@
 using AutoMapper;
-using Bralavia.Business.Terminals.Interfaces.Dtos;
+using Bralavia.Business.Terminal.Interfaces.Dtos;
 using Bralavia.Business.Terminals.Domain.Entities;
-using Bralavia.Business.Terminals.Interfaces.Dtos.Internal;
+using Bralavia.Business.Terminal.Interfaces.Dtos.Internal;
 
 namespace Bralavia.Business.Terminals.UseCases.Mappers
 {

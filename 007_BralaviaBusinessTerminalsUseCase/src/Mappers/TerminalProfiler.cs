@@ -2,8 +2,8 @@ using AutoMapper;
 using System;
 using Bralavia.Business.Common.UseCases.Mappers;
 using Bralavia.Business.Terminals.Domain.Entities;
-using Bralavia.Business.Terminals.Interfaces.Dtos;
-using Bralavia.Business.Terminals.Interfaces.Dtos.Internal;
+using Bralavia.Business.Terminal.Interfaces.Dtos;
+using Bralavia.Business.Terminal.Interfaces.Dtos.Internal;
 
 namespace Bralavia.Business.Terminals.UseCases.Mappers
 {

@@ -1,4 +1,4 @@
-using Bralavia.Business.Terminals.Interfaces.Dtos;
+using Bralavia.Business.Terminal.Interfaces.Dtos;
 using Bralavia.Core.ExtensionMethods;
 
 namespace Bralavia.Business.Terminals.UseCases.Validators

@@ -1,4 +1,4 @@
-using Bralavia.Business.Terminals.Filters.Filters;
+using Bralavia.Business.Terminal.Filters.Filters;
 using Bralavia.Core.ExtensionMethods;
 
 namespace Bralavia.Business.Terminals.UseCases.Validators

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Bralavia.Business.Terminals.Domain.Entities;
-using Bralavia.Business.Terminals.Interfaces.Dtos;
-using Bralavia.Business.Terminals.Interfaces.Interfaces;
+using Bralavia.Business.Terminal.Interfaces.Dtos;
+using Bralavia.Business.Terminal.Interfaces.Interfaces;
 using Bralavia.Business.Common.UseCases.Interfaces;
 
 namespace Bralavia.Business.Terminals.UseCases.Validators

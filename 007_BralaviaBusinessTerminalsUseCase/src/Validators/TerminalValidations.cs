@@ -1,6 +1,6 @@
 using Bralavia.Business.Common.UseCases.Interfaces;
-using Bralavia.Business.Terminals.Interfaces.Dtos;
-using Bralavia.Business.Terminals.Interfaces.Interfaces;
+using Bralavia.Business.Terminal.Interfaces.Dtos;
+using Bralavia.Business.Terminal.Interfaces.Interfaces;
 using Bralavia.Core.ExtensionMethods;
 
 namespace Bralavia.Business.Terminals.UseCases.Validators
@@ -101,6 +101,12 @@ namespace Bralavia.Business.Terminals.UseCases.Validators
             return isValid;
         }
         
+        public bool ValidateTitoCoinColectionIsFalse(TerminalInDto Terminal)
+        {
+            // Outside TITO behaviour CoinCollection must be false.
+            return _terminalCommonServices.IsTITOBehaviour() || (Terminal != null && Terminal.CoinCollection != true);
+        }
+
         /// <summary>
         /// ExternalId is optional, but when present it must be at most 40 characters.
         /// </summary>

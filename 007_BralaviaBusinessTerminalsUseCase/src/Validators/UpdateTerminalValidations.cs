@@ -1,5 +1,5 @@
-using Bralavia.Business.Terminals.Interfaces.Dtos;
-using Bralavia.Business.Terminals.Interfaces.Interfaces;
+using Bralavia.Business.Terminal.Interfaces.Dtos;
+using Bralavia.Business.Terminal.Interfaces.Interfaces;
 using Bralavia.Business.Common.UseCases.Interfaces;
 
 namespace Bralavia.Business.Terminals.UseCases.Validators

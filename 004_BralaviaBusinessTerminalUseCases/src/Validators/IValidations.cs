@@ -1,0 +1,9 @@
+namespace Bralavia.Business.Terminal.UseCases.Validators
+{
+    /// <summary>
+    /// Marks the validations class that a rule set for T is built from.
+    /// </summary>
+    public interface IValidations<T>
+    {
+    }
+}

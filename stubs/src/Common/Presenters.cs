@@ -1,0 +1,16 @@
+// Stand-in for the host's data-table presenter (Bralavia.Business.Common), not used by this module.
+using Bralavia.Business.Common.Interfaces;
+
+namespace Bralavia.Business.Common.Interfaces
+{
+    public interface IDataTablePresenter<T>
+    {
+    }
+}
+
+namespace Bralavia.Business.Common.Adapters.Presenters
+{
+    public class DatatablePresenter<T> : IDataTablePresenter<T>
+    {
+    }
+}
