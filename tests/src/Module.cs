@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
@@ -16,7 +17,7 @@ namespace Bralavia.Business.Terminals.Tests
 {
     /// <summary>
     /// The container the host builds, on the stand-in database that the README command starts,
-    /// with the reference rows the terminal rules look up.
+    /// with the example's reference rows that the terminal rules look up.
     /// </summary>
     public static class Module
     {
@@ -26,10 +27,7 @@ namespace Bralavia.Business.Terminals.Tests
 
         static Module()
         {
-            Sql(@"INSERT INTO providers (pv_id, pv_name) VALUES (1, 'Acme') ON CONFLICT DO NOTHING;
-                  INSERT INTO areas (ar_area_id, ar_name, ar_venue_id) VALUES (1, 'Area 1', 1) ON CONFLICT DO NOTHING;
-                  INSERT INTO banks (bk_bank_id, bk_name, bk_area_id) VALUES (1, 'Bank 1', 1) ON CONFLICT DO NOTHING;
-                  INSERT INTO game_types (gt_game_type) VALUES (1) ON CONFLICT DO NOTHING;");
+            Sql(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "../../../../example/seed.sql")));
         }
 
         public static T Get<T>()
