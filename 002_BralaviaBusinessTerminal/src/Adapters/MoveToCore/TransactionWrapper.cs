@@ -12,6 +12,7 @@ namespace Bralavia.Business.Terminal.Adapters.MoveToCore
     /// </summary>
     public sealed class  TransactionWrapper : IDisposable, ITransactionWrapper
     {
+        private IDbConnection _connection;
         private IDbTransaction _transaction;
         private List<Func<bool>> _operations;
         public IDbTransaction Transaction => _transaction;
@@ -26,7 +27,8 @@ namespace Bralavia.Business.Terminal.Adapters.MoveToCore
             // A second call reuses the open transaction and keeps the queued operations.
             if (_transaction == null)
             {
-                _transaction = ((IConnectionAdapter)ConnectionAdapter).Connection().BeginTransaction();
+                _connection = ((IConnectionAdapter)ConnectionAdapter).Connection();
+                _transaction = _connection.BeginTransaction();
                 _operations = new List<Func<bool>>();
             }
             return this; ;
@@ -67,9 +69,12 @@ namespace Bralavia.Business.Terminal.Adapters.MoveToCore
 
         public void Dispose()
         {
-            // Disposing without a commit leaves the provider to roll back the open transaction.
+            // Disposing without a commit leaves the provider to roll back the open transaction;
+            // the connection BeginTransaction opened is closed with it.
             _transaction?.Dispose();
+            _connection?.Dispose();
             _transaction = null;
+            _connection = null;
         }
     }
 }
