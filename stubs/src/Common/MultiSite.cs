@@ -149,9 +149,9 @@ namespace Bralavia.Business.Common.UseCases.Interactors
                 using (HttpResponseMessage response = Client.PostAsync(url, content).GetAwaiter().GetResult())
                 {
                     string body = response.Content.ReadAsStringAsync().GetAwaiter().GetResult();
-                    if (string.IsNullOrWhiteSpace(body))
+                    if (string.IsNullOrWhiteSpace(body) || !response.IsSuccessStatusCode)
                     {
-                        // A body-less answer (204) carries only its status.
+                        // A body-less answer (204), or a failure of the host, carries only its status.
                         builder.AddHttpStatusCode(response.StatusCode);
                         return builder.Create();
                     }
