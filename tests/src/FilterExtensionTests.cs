@@ -15,8 +15,7 @@ namespace Bralavia.Business.Terminals.Tests
         private static string NewPending(string vendorId, DateTime reported)
         {
             var serialNumber = Module.NewId();
-            Module.Sql("INSERT INTO terminals_pending (tp_serial_number, tp_vendor_id, tp_reported) VALUES (@serialNumber, @vendorId, @reported)",
-                new { serialNumber, vendorId, reported });
+            Module.NewPending(serialNumber, vendorId, reported);
             return serialNumber;
         }
 

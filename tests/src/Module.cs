@@ -57,6 +57,13 @@ namespace Bralavia.Business.Terminals.Tests
             return Guid.NewGuid().ToString("N").Substring(0, 16);
         }
 
+        /// <summary>A pending terminal row; answers its id.</summary>
+        public static int NewPending(string serialNumber, string vendorId, DateTime reported)
+        {
+            return Scalar<int>("INSERT INTO terminals_pending (tp_serial_number, tp_vendor_id, tp_reported) VALUES (@serialNumber, @vendorId, @reported) RETURNING tp_id",
+                new { serialNumber, vendorId, reported });
+        }
+
         public static ICriteria<IFilter, IOption> Criteria(IFilter filter, int limit = 0)
         {
             return new Criteria(filter, new Option { Limit = limit });

@@ -18,9 +18,7 @@ namespace Bralavia.Business.Terminals.Tests
     {
         private static int NewPending(string serialNumber, string vendorId = null)
         {
-            return Module.Scalar<int>(
-                "INSERT INTO terminals_pending (tp_serial_number, tp_vendor_id, tp_reported) VALUES (@SerialNumber, @VendorId, @Reported) RETURNING tp_id",
-                new { SerialNumber = serialNumber, VendorId = vendorId ?? "V" + serialNumber, Reported = new DateTime(2024, 5, 1, 10, 0, 0) });
+            return Module.NewPending(serialNumber, vendorId ?? "V" + serialNumber, new DateTime(2024, 5, 1, 10, 0, 0));
         }
 
         private static void NewTerminal(string externalRequestId)
