@@ -70,6 +70,7 @@ namespace Bralavia.Business.Terminals.Tests
             var id = Module.NewId();
             var request = Request<InsertTerminalInDto>(id, "Insert " + id);
             request.TheoreticalPayout = 95.5m;
+            request.SerialNumber = "";
 
             var result = Controller.InsertTerminal(request);
 
@@ -78,6 +79,8 @@ namespace Bralavia.Business.Terminals.Tests
                 @"SELECT te_name || '|' || te_provider_id || '|' || te_bank_id || '|' || te_game_type || '|' || te_terminal_type || '|' || te_status
                          || '|' || trim_scale(te_theoretical_payout) || '|' || CASE WHEN te_master_id = te_terminal_id THEN 'own master' END
                   FROM terminals WHERE te_external_request_id = @Id", new { Id = id }));
+            // The profile turns an empty string into null.
+            Assert.Null(Module.Scalar<string>("SELECT te_serial_number FROM terminals WHERE te_external_request_id = @Id", new { Id = id }));
         }
 
         [Fact]
@@ -186,6 +189,42 @@ namespace Bralavia.Business.Terminals.Tests
             Assert.Equal("STR_BRALAVIA_BUSINESS_TERMINAL_TERMINAL_NOT_EXIST", update.Messages.Single().Value);
             Assert.Equal(HttpStatusCode.NotFound, external.StatusCode);
             Assert.Equal("Key not founded", external.Messages.Single().Value);
+        }
+
+        [Fact]
+        public void UnderDualCurrencyACurrencyChangeIsRefusedOnceTheTerminalHasPlayed()
+        {
+            var id = Module.NewId();
+            int terminalId = Stored(id, "Currency " + id);
+            Module.Sql("UPDATE terminals SET te_iso_code = 'USD' WHERE te_terminal_id = @TerminalId", new { TerminalId = terminalId });
+            Func<string, UpdateRequestExternalIdTerminalInDto> currency = isoCode =>
+            {
+                var request = Request<UpdateRequestExternalIdTerminalInDto>(id, "Currency " + id);
+                request.IsoCode = isoCode;
+                return request;
+            };
+            Module.Sql("UPDATE general_params SET gp_key_value = '1' WHERE gp_group_key IN ('FloorDualCurrency', 'GamingHall') AND gp_subject_key = 'Enabled'");
+            try
+            {
+                var unplayed = Controller.UpdateTerminal(currency("EUR"));
+                Module.Sql("INSERT INTO play_sessions (ps_terminal_id, ps_started) VALUES (@TerminalId, now())", new { TerminalId = terminalId });
+                var same = Controller.UpdateTerminal(currency("EUR"));
+                var changed = Controller.UpdateTerminal(currency("USD"));
+                var unknown = Controller.UpdateTerminal(Request<UpdateRequestExternalIdTerminalInDto>(Module.NewId(), "Nobody"));
+
+                Assert.Equal(HttpStatusCode.OK, unplayed.StatusCode);
+                Assert.Equal(HttpStatusCode.OK, same.StatusCode);
+                Assert.Equal(HttpStatusCode.BadRequest, changed.StatusCode);
+                Assert.StartsWith("It is not possible to change the currency", changed.Messages.Single().Value);
+                Assert.Equal("EUR", Module.Scalar<string>("SELECT te_iso_code FROM terminals WHERE te_terminal_id = @TerminalId", new { TerminalId = terminalId }));
+                // The rules that look the stored terminal up pass an unknown one; one rule reports it.
+                Assert.Equal(HttpStatusCode.BadRequest, unknown.StatusCode);
+                Assert.Equal("STR_BRALAVIA_BUSINESS_TERMINAL_TERMINAL_NOT_EXIST", unknown.Messages.Single().Value);
+            }
+            finally
+            {
+                Module.Sql("UPDATE general_params SET gp_key_value = '0' WHERE gp_group_key IN ('FloorDualCurrency', 'GamingHall') AND gp_subject_key = 'Enabled'");
+            }
         }
 
         [Fact]

@@ -110,12 +110,14 @@ namespace Bralavia.Business.Terminals.Tests
                 "{\"assignTerminalFromPendingInDto\":{\"serialNumber\":\"" + serialNumber + "\",\"externalRequestId\":\"" + Module.NewId() + "\"}}");
             Assert.Equal(HttpStatusCode.InternalServerError, status);
             Assert.Equal("NonExistingKeyException", JsonDocument.Parse(body).RootElement.GetProperty("error").GetString());
-            // A serial number not pending: the terminal's update is rolled back with the transaction.
-            Assert.Throws<NonExistingKeyException>(() => Module.Get<ITerminalUIController>().AssignTerminalFromPending(
-                new AssignTerminalFromPendingInDto { SerialNumber = Module.NewId(), ExternalRequestId = externalRequestId }));
+            // A serial number not pending: the terminal's update is rolled back with the transaction, and the
+            // failed write answers 500, not the terminal's key as missing.
+            var notPending = Module.Get<ITerminalUIController>().AssignTerminalFromPending(
+                new AssignTerminalFromPendingInDto { SerialNumber = Module.NewId(), ExternalRequestId = externalRequestId });
             // An empty serial number breaks a rule.
             var invalid = Module.Get<ITerminalUIController>().AssignTerminalFromPending(new AssignTerminalFromPendingInDto { SerialNumber = "", ExternalRequestId = externalRequestId });
 
+            Assert.Equal(HttpStatusCode.InternalServerError, notPending.StatusCode);
             Assert.Equal(HttpStatusCode.BadRequest, invalid.StatusCode);
             Assert.Equal(1, TerminalCount(externalRequestId, "te_serial_number = 'old-sn' AND te_status = 2 AND te_terminal_type = 1"));
             Assert.Equal(1, Module.Scalar<long>("SELECT count(*) FROM terminals_pending WHERE tp_serial_number = @serialNumber", new { serialNumber }));
@@ -126,8 +128,8 @@ namespace Bralavia.Business.Terminals.Tests
         {
             var externalRequestId = Module.NewId();
             NewTerminal(externalRequestId);
-            Action assign = () => Assert.Throws<NonExistingKeyException>(() => Module.Get<ITerminalUIController>().AssignTerminalFromPending(
-                new AssignTerminalFromPendingInDto { SerialNumber = Module.NewId(), ExternalRequestId = externalRequestId }));
+            Action assign = () => Assert.Equal(HttpStatusCode.InternalServerError, Module.Get<ITerminalUIController>().AssignTerminalFromPending(
+                new AssignTerminalFromPendingInDto { SerialNumber = Module.NewId(), ExternalRequestId = externalRequestId }).StatusCode);
             const string open = "SELECT count(*) FROM pg_stat_activity WHERE datname = current_database()";
             assign();
             var before = Module.Scalar<long>(open);

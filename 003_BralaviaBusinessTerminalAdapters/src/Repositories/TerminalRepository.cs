@@ -810,7 +810,7 @@ SELECT te_terminal_id AS Id
         #endregion
 
         /// <summary>
-        /// Whether the terminal has no play sessions.
+        /// Whether the terminal has had play sessions.
         /// </summary>
         /// <param name="terminalId"></param>
         /// <returns></returns>
@@ -833,7 +833,7 @@ SELECT te_terminal_id AS Id
                     // is how "no session" is told apart.
                     var terminalIdResult = conn.QueryFirstOrDefault<int?>(strSql.ToString(), transaction: tr);
 
-                    if (!terminalIdResult.HasValue)
+                    if (terminalIdResult.HasValue)
                     {
                         result = true;
                     }

@@ -101,8 +101,8 @@ namespace Bralavia.Business.Terminal.UseCases.Interactors
             isDone = ExecuteAssignPendingTerminal(assignTerminalInDto, terminal);
           }
 
-          // isDone is false when no terminal was found and also when the transaction did not
-          // complete. Both cases throw instead of building a result.
+          // isDone is false when no terminal was found, which throws, and also when the transaction
+          // did not complete, which gives a 500.
           if (isDone)
           {
             // Success returns true together with a 204 status.
@@ -110,9 +110,14 @@ namespace Bralavia.Business.Terminal.UseCases.Interactors
             _builder.AddHttpStatusCode(HttpStatusCode.NoContent);
             _builder.AddMessage(Resource.String("STR_BRALAVIA_BUSINESS_TERMINAL_TERMINAL_UPDATE_OK"));
           }
-          else
+          else if (terminal == null)
           {
             throw (new NonExistingKeyException(assignTerminalInDto.ExternalRequestId));
+          }
+          else
+          {
+            _builder.AddHttpStatusCode(HttpStatusCode.InternalServerError);
+            _builder.AddMessageError(((int)TerminalActionResult.COMMON_ERROR_500).ToString(), Resource.String("STR_BRALAVIA_BUSINESS_TERMINAL_UNEXPECTED_ERROR"));
           }
         }
         else

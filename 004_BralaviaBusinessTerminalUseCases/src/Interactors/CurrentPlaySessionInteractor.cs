@@ -48,16 +48,14 @@ namespace Bralavia.Business.Terminal.UseCases.Interactors
         {
             try
             {
-                // An IdValue of "0" counts as missing, the same as null or empty, and gives 400
-                // before any repository call.
-                if (string.IsNullOrEmpty(criteria.IdType) || string.IsNullOrEmpty(criteria.IdValue) || criteria.IdValue == "0")
+                // An IdValue of "0" counts as missing, the same as null or empty, and so does an
+                // IdType that is not in the lookup; each gives 400 before any repository call.
+                if (string.IsNullOrEmpty(criteria.IdType) || string.IsNullOrEmpty(criteria.IdValue) || criteria.IdValue == "0" || GetDBField(criteria.IdType) == string.Empty)
                 {
                     _builder.AddHttpStatusCode(HttpStatusCode.BadRequest);
                     _builder.AddMessageError("33", "Missing mandatory fields");
                     return _builder.Create();
                 }
-                // An IdType that is not in the lookup gives an empty field name, and that empty
-                // name is still passed to the repository.
                 var field = GetDBField(criteria.IdType);
 
                 var terminalExists = _playSessionRepository.GetTerminalExists(field, criteria.IdValue);
@@ -85,10 +83,10 @@ namespace Bralavia.Business.Terminal.UseCases.Interactors
                 dtoOut.ToList().ForEach(c => _builder.AddValue(c));
 
             }
-            catch (Exception)
+            catch (Exception e)
             {
-                // Any failure, including a null criteria, gives 500 with code 99. The exception is
-                // not logged.
+                // Any failure, including a null criteria, is logged and gives 500 with code 99.
+                _logger.Exception(e);
                 _builder.AddHttpStatusCode(HttpStatusCode.InternalServerError);
                 _builder.AddMessageError("99", "There was an error getting the information");
             }

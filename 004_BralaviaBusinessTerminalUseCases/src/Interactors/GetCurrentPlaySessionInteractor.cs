@@ -73,10 +73,10 @@ namespace Bralavia.Business.Terminal.UseCases.Interactors
           }
         }
       }
-      catch (Exception)
+      catch (Exception e)
       {
-        // Any failure, including a null criteria, ends here as a 500. The exception itself is not
-        // kept.
+        // Any failure, including a null criteria, is logged and ends here as a 500.
+        _logger.Exception(e);
         _builder.AddHttpStatusCode(HttpStatusCode.InternalServerError);
         _builder.AddMessageError(((int)TerminalActionResult.TERMINAL_EXECUTION_EXCEPTION).ToString(), "There was an error getting the information");
       }

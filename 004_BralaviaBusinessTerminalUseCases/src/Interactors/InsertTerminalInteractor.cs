@@ -82,7 +82,7 @@ namespace Bralavia.Business.Terminal.UseCases.Interactors
             catch (DuplicatedKeyException)
             {
                 _builder.AddHttpStatusCode(HttpStatusCode.BadRequest);
-                _builder.AddMessageError(((int)HttpStatusCode.NoContent).ToString(), "Duplicated Key Exception");
+                _builder.AddMessageError(((int)HttpStatusCode.BadRequest).ToString(), "Duplicated Key Exception");
             }
             catch (NonExistingKeyException)
             {

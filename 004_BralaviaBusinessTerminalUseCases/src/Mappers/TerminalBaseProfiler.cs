@@ -12,9 +12,10 @@ namespace Bralavia.Business.Terminal.UseCases.Mappers
       MapperConfiguration config = new MapperConfiguration(cfg =>
       {
         // Maps an empty string to null, so "" becomes null and "A1" stays "A1". A date on
-        // DateTime.MinValue also becomes null.
-        cfg.CreateMap<string, string>().ConvertUsing(o => string.IsNullOrEmpty(o) ? null : o);
-        cfg.CreateMap<DateTime, DateTime?>().ConvertUsing(o => o.Date == DateTime.MinValue ? (DateTime?)null : o);
+        // DateTime.MinValue also becomes null. Like the maps below, they are registered on this
+        // profile, so the mappers built from it apply them.
+        CreateMap<string, string>().ConvertUsing(o => string.IsNullOrEmpty(o) ? null : o);
+        CreateMap<DateTime, DateTime?>().ConvertUsing(o => o.Date == DateTime.MinValue ? (DateTime?)null : o);
         // These maps are registered on this profile rather than on cfg. They run both ways between
         // DTO, SasHost and TerminalRepositoryDto.
         CreateMap<DTO, Terminal.Domain.Entities.SasHost>();

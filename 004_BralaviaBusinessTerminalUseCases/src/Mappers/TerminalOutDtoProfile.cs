@@ -20,7 +20,7 @@ namespace Bralavia.Business.Terminal.UseCases.Mappers
       // profile.
       CreateMap<List<SasHost>, GetTerminalOutDto>();
       CreateMap<List<TerminalRepositoryDto>, GetTerminalOutDto>();
-      CreateMap<List<TerminalRepositoryDto>, List<SasHost>>();
+      CreateMap<TerminalRepositoryDto, SasHost>();
     }
   }
 }

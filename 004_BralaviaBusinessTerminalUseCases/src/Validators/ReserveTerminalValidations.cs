@@ -11,7 +11,7 @@ namespace Bralavia.Business.Terminal.UseCases.Validators
 
 		public bool ValidateNotNullEntity(ReserveTerminalInDto terminal)
 		{
-			return terminal == null;
+			return terminal != null;
 		}
 
 		/// <summary>

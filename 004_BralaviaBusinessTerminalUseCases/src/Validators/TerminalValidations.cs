@@ -242,7 +242,7 @@ namespace Bralavia.Business.Terminal.UseCases.Validators
 
                 // Moving to another venue is refused while a collection is pending for the
                 // terminal.
-                if (Terminal.VenueId != _terminalRepositoryDto.VenueId && _terminalCommonServices.HasPendingCollection((int)Terminal.TerminalId)) { _ok = false; }
+                if (Terminal.VenueId != _terminalRepositoryDto.VenueId && _terminalCommonServices.HasPendingCollection((int)_terminalRepositoryDto.Id)) { _ok = false; }
             }
             return _ok;
         }
@@ -340,14 +340,13 @@ namespace Bralavia.Business.Terminal.UseCases.Validators
 
             if (_terminalCommonServices.IsGamingHallModeEnabled())
             {
-                // This path does not check for a missing terminal. The lookup result is
-                // dereferenced right away.
+                // A terminal that is not found passes; ValidateTerminalUpdateExists reports it.
                 Core.Infrastructure.Filters.Criteria _filter = new Core.Infrastructure.Filters.Criteria(new TerminalByIdFilter(Terminal.ExternalRequestId));
                 TerminalRepositoryDto _terminalRepositoryDto = _terminalRepository.GetTerminalById(_filter);
 
                 // Only a retirement is blocked by a pending collection. Any other status change
                 // passes even when a collection is pending.
-                if (_terminalCommonServices.HasPendingCollection((int)_terminalRepositoryDto.Id) &&
+                if (_terminalRepositoryDto != null && _terminalCommonServices.HasPendingCollection((int)_terminalRepositoryDto.Id) &&
                     Terminal.Status == (int)TerminalStatus.STATUS_RETIRED
                 )
                 {
@@ -485,13 +484,14 @@ namespace Bralavia.Business.Terminal.UseCases.Validators
             if (_terminalCommonServices.IsTITOBehaviour() || _terminalCommonServices.IsMico2())
             {
                 // Under TITO or Mico2 behaviour with floor dual currency enabled, the rule fails
-                // when the stored ISO code matches the incoming one and the terminal has had
-                // activity. It does not fail when the two codes differ.
+                // when a sent ISO code differs from the stored one and the terminal has had
+                // activity. A terminal that is not found, or a request with no code, passes.
                 if (_terminalCommonServices.IsFloorDualCurrencyEnabled() &&
-                    _terminalRepositoryDto.IsoCode != null &&
-                    _terminalRepositoryDto.IsoCode == terminal.IsoCode)
+                    _terminalRepositoryDto != null &&
+                    _terminalRepositoryDto.IsoCode != null && !string.IsNullOrEmpty(terminal.IsoCode) &&
+                    _terminalRepositoryDto.IsoCode != terminal.IsoCode)
                 {
-                    if (_terminalRepository.TerminalHadActivity((int)terminal.TerminalId))
+                    if (_terminalRepository.TerminalHadActivity((int)_terminalRepositoryDto.Id))
                     {
                         _ok = false;
                     }
@@ -679,10 +679,9 @@ namespace Bralavia.Business.Terminal.UseCases.Validators
                     }
                 }
             }
-            else if (null != Terminal.ModelId && null != Terminal.BoardId)
+            else if (null != Terminal.ModelId && null != Terminal.BoardId && null != Terminal.PlatformId)
             {
-                // This check casts PlatformId, yet the branch checks only ModelId and BoardId. The
-                // cast throws when PlatformId is null.
+                // The board is checked against the platform, so a board without a platform passes.
                 validate = _terminalRepository.ValidateManufacterBoard(Terminal.BoardName, (Guid)Terminal.PlatformId);
             }
 
@@ -691,7 +690,7 @@ namespace Bralavia.Business.Terminal.UseCases.Validators
 
         public bool ValidateManufacturerBoard(TerminalInDto terminal)
         {
-            if (null != terminal.ModelId && null != terminal.BoardId)
+            if (null != terminal.ModelId && null != terminal.BoardId && null != terminal.PlatformId)
             {
                 return _terminalRepository.ValidateManufacterBoard(terminal.BoardName, (Guid)terminal.PlatformId);
             }

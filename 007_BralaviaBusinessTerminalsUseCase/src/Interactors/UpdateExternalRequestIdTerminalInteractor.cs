@@ -86,9 +86,7 @@ namespace Bralavia.Business.Terminals.UseCases.Interactors
                         else
                         {
                             _builder.AddHttpStatusCode(HttpStatusCode.InternalServerError);
-                            // The status code is 500, but the error message is keyed with "204",
-                            // the NoContent code.
-                            _builder.AddMessageError(((int)HttpStatusCode.NoContent).ToString(), "Unexpected error");
+                            _builder.AddMessageError(((int)HttpStatusCode.InternalServerError).ToString(), "Unexpected error");
                         }
                     }
                 }

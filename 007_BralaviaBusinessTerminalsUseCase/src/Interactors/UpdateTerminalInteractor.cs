@@ -86,8 +86,7 @@ namespace Bralavia.Business.Terminals.UseCases.Interactors
                         else
                         {
                             _builder.AddHttpStatusCode(HttpStatusCode.InternalServerError);
-                            // The status is 500 while the message key is "204".
-                            _builder.AddMessageError(((int)HttpStatusCode.NoContent).ToString(), "Unexpected error");
+                            _builder.AddMessageError(((int)HttpStatusCode.InternalServerError).ToString(), "Unexpected error");
                         }
                     }
                 }

@@ -14,15 +14,15 @@ namespace Bralavia.Business.Terminals.UseCases.Mappers
     {
         public TerminalBaseProfiler()
         {
-            // The converters are registered on a separate configuration that is only asserted, not
-            // on this profile.
+            // Every map, the converters included, is registered on this profile; the separate
+            // configuration is only asserted.
             new MapperConfiguration(cfg => {
 
                 // Turns empty strings into null.
-                cfg.CreateMap<string, string>().ConvertUsing(o => !string.IsNullOrEmpty(o) ? o : null);
+                CreateMap<string, string>().ConvertUsing(o => !string.IsNullOrEmpty(o) ? o : null);
 
                 // A DateTime on DateTime.MinValue's date becomes null.
-                cfg.CreateMap<DateTime, DateTime?>()
+                CreateMap<DateTime, DateTime?>()
                       .ConvertUsing(o => o.Date != DateTime.MinValue ? o : (DateTime?)null);
 
                 // These CreateMap calls are on the profile itself, so they register the maps that
@@ -47,7 +47,7 @@ namespace Bralavia.Business.Terminals.UseCases.Mappers
         {
             CreateMap<System.Collections.Generic.List<SasHost>, GetTerminalOutDto>();
             CreateMap<System.Collections.Generic.List<TerminalRepositoryDto>, GetTerminalOutDto>();
-            CreateMap<System.Collections.Generic.List<TerminalRepositoryDto>, System.Collections.Generic.List<SasHost>>();
+            CreateMap<TerminalRepositoryDto, SasHost>();
         }
     }
 

@@ -45,7 +45,7 @@ namespace Bralavia.Business.Terminal.Interfaces.Interfaces
         bool ProviderExists(string ProviderId, IDbTransaction trx = null);
 
         /// <summary>
-        /// True when the terminal has no play sessions.
+        /// True when the terminal has had play sessions.
         /// </summary>
         bool TerminalHadActivity(int terminalId);
 
