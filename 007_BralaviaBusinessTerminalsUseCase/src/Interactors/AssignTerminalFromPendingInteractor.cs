@@ -64,8 +64,8 @@ namespace Bralavia.Business.Terminals.UseCases.Interactors
             terminal.ExternalId = assignTerminalInDto.SerialNumber;
             terminal.Status = 0;
             terminal.TerminalType = 5;
-            // When the terminal is missing, result stays false and falls through to the same
-            // exception as a failed transaction.
+            // When the terminal is missing, result stays false and the missing key is thrown
+            // below; a failed transaction gives a 500.
             result = this.ExecuteAssignPendingTerminal(assignTerminalInDto, terminal);
           }
 
@@ -75,11 +75,16 @@ namespace Bralavia.Business.Terminals.UseCases.Interactors
             this._builder.AddHttpStatusCode(HttpStatusCode.NoContent);
             this._builder.AddMessage("data was updated sucessfully");
           }
-          else
+          else if (terminal is null)
           {
             // Thrown inside the try so the NonExistingKeyException catch below rethrows it instead
             // of the general catch turning it into a 500.
             throw new NonExistingKeyException(assignTerminalInDto.ExternalRequestId);
+          }
+          else
+          {
+            this._builder.AddHttpStatusCode(HttpStatusCode.InternalServerError);
+            this._builder.AddMessageError(((int)HttpStatusCode.InternalServerError).ToString(), "Unexpected error");
           }
         }
         else
