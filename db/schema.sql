@@ -1,4 +1,4 @@
--- Tables and columns the module's SQL names (003 repositories), in plain PostgreSQL.
+-- Tables and columns the module's SQL names (the Adapters' repositories), in plain PostgreSQL.
 -- Identifiers are lowercase and unquoted, so the SQL matches them in any case. Safe to run again.
 
 CREATE TABLE IF NOT EXISTS providers
