@@ -165,7 +165,7 @@ namespace Bralavia.Business.Terminal.Adapters.Repositories
         /// <summary>
         /// Deletes by id through a subquery so that the same filter WHERE text used for reads also
         /// selects the rows to delete. The Replace turns the column list into "Id" only, so it
-        /// depends on the exact " * FROM" text that WrapToRename produces around the select. If
+        /// depends on the exact " * FROM" text that WrapWithLimit produces around the select. If
         /// that wrapping changes, the subquery returns the full column list and the IN clause
         /// fails.
         /// </summary>
@@ -198,7 +198,7 @@ SELECT tp_id as Id
   FROM terminals_pending
 ";
 
-            return select.WrapToRename(option);
+            return select.WrapWithLimit(option);
         }
 
         /// <summary>

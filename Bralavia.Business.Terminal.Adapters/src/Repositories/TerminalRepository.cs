@@ -754,7 +754,7 @@ SELECT te_terminal_id AS Id
 
             // The optional IOption controls how the columns of this base query are renamed or
             // wrapped. Passing null keeps the base query's aliases.
-            return FilterExtension.WrapToRename(sqlBase, option); 
+            return FilterExtension.WrapWithLimit(sqlBase, option); 
         }
 
 

@@ -43,7 +43,7 @@ namespace Bralavia.Business.Terminal.UseCases.Interactors
                 .AddRule(_validations.ValidateTerminalName,         Resource.String("STR_BRALAVIA_BUSINESS_TERMINAL_LENGTH_NAME"))
                 .AddRule(_validations.ValidateExternalRequestId,    Resource.String("STR_BRALAVIA_BUSINESS_TERMINAL_EXTERNAL_REQUEST_ID_NOT_DECLARED"))
                 .AddRule(_validations.ValidateProviderId,           Resource.String("STR_BRALAVIA_BUSINESS_TERMINAL_PROVIDER_NOT_DECLARED"))
-                .AddRule(_validations.ValidateProviderIdNotExists,  Resource.String("STR_BRALAVIA_BUSINESS_TERMINAL_PROVIDER_NAME_NOT_EXIST"))
+                .AddRule(_validations.ValidateProviderIdExists,  Resource.String("STR_BRALAVIA_BUSINESS_TERMINAL_PROVIDER_NAME_NOT_EXIST"))
                 .AddRule(_validations.ValidateExternalID,           Resource.String("STR_BRALAVIA_BUSINESS_TERMINAL_EXTERNALID_LENGTH"))
                 .AddRule(_validations.ValidateTheoreticalPayout,    Resource.String("STR_BRALAVIA_BUSINESS_TERMINAL_THERORICAL_PAYPUT_VALUE"))
                 .AddRule(_validations.ValidateJackpotContribution,  Resource.String("STR_BRALAVIA_BUSINESS_TERMINAL_JACKPOT_CONTRIBUTION"))

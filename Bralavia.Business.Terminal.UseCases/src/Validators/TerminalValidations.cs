@@ -63,10 +63,8 @@ namespace Bralavia.Business.Terminal.UseCases.Validators
             return Terminal != null && !Terminal.ProviderId.IsNullOrEmpty() && Terminal.ProviderId.Length <= 40;
         }
 
-        public bool ValidateProviderIdNotExists(TerminalInDto Terminal)
+        public bool ValidateProviderIdExists(TerminalInDto Terminal)
         {
-            // Returns true when the provider exists, which is the opposite of what the method name
-            // suggests. Callers must rely on the returned value, not the name.
             return _terminalRepository.ProviderExists(Terminal.ProviderId);
         }
 

@@ -30,7 +30,7 @@ namespace Bralavia.Business.Terminals.UseCases.Interactors
                 .AddRule(_validations.ValidateTerminalName, "Name must be informed and the lenght must be less than 40 characters")
                 .AddRule(_validations.ValidateExternalRequestId, "The External Request Id must be informed")
                 .AddRule(_validations.ValidateProviderID, "Provider must be informed")
-                .AddRule(_validations.ValidateProviderIdNotExists,"Provider does not exist")
+                .AddRule(_validations.ValidateProviderIdExists,"Provider does not exist")
                 .AddRule(_validations.ValidateExternalID, "ExternalId must be less than 40 characters")
                 .AddRule(_validations.ValidateTheoreticalPayout, "The Theoretical Payot it's a percentage and must be between 0 and 100")
                 .AddRule(_validations.ValidateJackpotContribution, "The Jackpot contribution it's a percentage and must be between 0 and 100")

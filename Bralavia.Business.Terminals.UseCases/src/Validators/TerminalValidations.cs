@@ -54,7 +54,7 @@ namespace Bralavia.Business.Terminals.UseCases.Validators
         /// Returns the repository's ProviderExists result unchanged and does not null-check
         /// Terminal.
         /// </summary>
-        public bool ValidateProviderIdNotExists(TerminalInDto Terminal)
+        public bool ValidateProviderIdExists(TerminalInDto Terminal)
         {
             return _TerminalRepository.ProviderExists(Terminal.ProviderId);
         }

@@ -86,7 +86,7 @@ namespace Bralavia.Business.Terminal.Filters.Filters
             return string.Empty;
         }
 
-        public static string WrapToRename(this string sql, IOption option = null)
+        public static string WrapWithLimit(this string sql, IOption option = null)
         {
             // A limit of zero, a negative limit or no option means no TOP; 50 gives "TOP (50) ".
             var limitOption = option?.Limit > 0 ? $"TOP ({option.Limit}) " : string.Empty;
