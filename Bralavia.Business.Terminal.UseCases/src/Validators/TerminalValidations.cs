@@ -240,7 +240,7 @@ namespace Bralavia.Business.Terminal.UseCases.Validators
 
                 // Moving to another venue is refused while a collection is pending for the
                 // terminal.
-                if (Terminal.VenueId != _terminalRepositoryDto.VenueId && _terminalCommonServices.HasPendingCollection((int)_terminalRepositoryDto.Id)) { _ok = false; }
+                if (Terminal.VenueId != _terminalRepositoryDto.VenueId && _terminalCommonServices.HasPendingCollection(_terminalRepositoryDto.Id)) { _ok = false; }
             }
             return _ok;
         }
@@ -344,7 +344,7 @@ namespace Bralavia.Business.Terminal.UseCases.Validators
 
                 // Only a retirement is blocked by a pending collection. Any other status change
                 // passes even when a collection is pending.
-                if (_terminalRepositoryDto != null && _terminalCommonServices.HasPendingCollection((int)_terminalRepositoryDto.Id) &&
+                if (_terminalRepositoryDto != null && _terminalCommonServices.HasPendingCollection(_terminalRepositoryDto.Id) &&
                     Terminal.Status == (int)TerminalStatus.STATUS_RETIRED
                 )
                 {
@@ -489,7 +489,7 @@ namespace Bralavia.Business.Terminal.UseCases.Validators
                     _terminalRepositoryDto.IsoCode != null && !string.IsNullOrEmpty(terminal.IsoCode) &&
                     _terminalRepositoryDto.IsoCode != terminal.IsoCode)
                 {
-                    if (_terminalRepository.TerminalHadActivity((int)_terminalRepositoryDto.Id))
+                    if (_terminalRepository.TerminalHadActivity(_terminalRepositoryDto.Id))
                     {
                         _ok = false;
                     }
