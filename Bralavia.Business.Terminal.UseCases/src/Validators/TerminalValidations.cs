@@ -301,18 +301,14 @@ namespace Bralavia.Business.Terminal.UseCases.Validators
 
         public bool ValidateMachineAssetNumber(TerminalInDto Terminal)
         {
-            var validate = Terminal != null &&
+            return Terminal != null &&
 				((Terminal.MachineAssetNumber == null) || Terminal.MachineAssetNumber >= 0);
-
-            return validate;
         }
 
         public bool ValidateMultiseat(TerminalInDto Terminal)
         {
-            var validate = Terminal != null &&
+            return Terminal != null &&
                 ((Terminal.MultiseatId == null) || Terminal.MultiseatId >= 0);
-
-            return validate;
         }
 
         public bool ValidateSerialNumber(TerminalInDto Terminal)

@@ -45,11 +45,9 @@ namespace Bralavia.Business.Terminals.UseCases.Validators
 
             // A null terminal or ContractType 0 counts as unset and passes. Any other value must
             // be a key from GetContractTypes.
-            bool result = terminal == null ||
-                          terminal.ContractType == 0 ||
-                          contracts.ContainsKey(terminal.ContractType);
-
-            return result;
+            return terminal == null ||
+                   terminal.ContractType == 0 ||
+                   contracts.ContainsKey(terminal.ContractType);
         }
     }
 }
