@@ -596,14 +596,14 @@ namespace Bralavia.Business.Terminal.UseCases.Validators
         public bool ValidateMultiDenomination(TerminalInDto terminal)
         {
             var validate = true;
-            List<string> multidenominations = new List<string>();
+            List<string> denominations = new List<string>();
 
             var multiDenominations = _generalParamServices.GetString("EGM", "MultiDenominations", "");
-            multidenominations.AddRange(multiDenominations.Split(';'));
+            denominations.AddRange(multiDenominations.Split(';'));
 
             if (terminal != null && terminal.MultiDenomination != null)
             {
-                validate = multidenominations.Contains(terminal.MultiDenomination);
+                validate = denominations.Contains(terminal.MultiDenomination);
             }
 
             return validate;
