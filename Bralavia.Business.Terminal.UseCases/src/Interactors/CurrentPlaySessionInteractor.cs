@@ -53,7 +53,7 @@ namespace Bralavia.Business.Terminal.UseCases.Interactors
                 if (string.IsNullOrEmpty(criteria.IdType) || string.IsNullOrEmpty(criteria.IdValue) || criteria.IdValue == "0" || GetDBField(criteria.IdType) == string.Empty)
                 {
                     _builder.AddHttpStatusCode(HttpStatusCode.BadRequest);
-                    _builder.AddMessageError("33", "Missing mandatory fields");
+                    _builder.AddMessageError(((int)TerminalActionResult.MISSING_MANDATORY_FIELDS).ToString(), "Missing mandatory fields");
                     return _builder.Create();
                 }
                 var field = GetDBField(criteria.IdType);
@@ -65,7 +65,7 @@ namespace Bralavia.Business.Terminal.UseCases.Interactors
                 if (!terminalExists)
                 {
                     _builder.AddHttpStatusCode(HttpStatusCode.NoContent);
-                    _builder.AddMessageError("66", "The terminal doesn't exist");
+                    _builder.AddMessageError(((int)TerminalActionResult.TERMINAL_DONT_EXIST).ToString(), "The terminal doesn't exist");
                     return _builder.Create();
                 }
 
@@ -74,7 +74,7 @@ namespace Bralavia.Business.Terminal.UseCases.Interactors
                 if (!output.Any())
                 {
                     _builder.AddHttpStatusCode(HttpStatusCode.NoContent);
-                    _builder.AddMessageError("77", "The terminal doesn’t have activity");
+                    _builder.AddMessageError(((int)TerminalActionResult.ACTIVITY_DONT_EXIST).ToString(), "The terminal doesn’t have activity");
                     return _builder.Create();
                 }
 
@@ -88,7 +88,7 @@ namespace Bralavia.Business.Terminal.UseCases.Interactors
                 // Any failure, including a null criteria, is logged and gives 500 with code 99.
                 _logger.Exception(e);
                 _builder.AddHttpStatusCode(HttpStatusCode.InternalServerError);
-                _builder.AddMessageError("99", "There was an error getting the information");
+                _builder.AddMessageError(((int)TerminalActionResult.TERMINAL_EXECUTION_EXCEPTION).ToString(), "There was an error getting the information");
             }
             return _builder.Create();
         }
