@@ -115,7 +115,7 @@ namespace Bralavia.Business.Terminal.UseCases.Interactors
                 return string.Empty;
             }
 
-            return (string)value;
+            return value;
         }
     }
 }
