@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using Bralavia.Business.Common.UseCases.Mappers;
+using Bralavia.Business.Terminal.Domain.Enums;
 using Bralavia.Business.Terminal.Filters.Filters;
 using Bralavia.Business.Terminal.Interfaces.Dtos;
 using Bralavia.Business.Terminal.Interfaces.Dtos.Internal;
@@ -96,8 +97,8 @@ namespace Bralavia.Business.Terminal.UseCases.Interactors
             // TerminalType are set to fixed values.
             terminal.SerialNumber = assignTerminalInDto.SerialNumber;
             terminal.ExternalId = assignTerminalInDto.SerialNumber;
-            terminal.Status = 0;
-            terminal.TerminalType = 5;
+            terminal.Status = (int)TerminalStatusType.ACTIVE;
+            terminal.TerminalType = (int)TerminalTypes.SasHost;
             isDone = ExecuteAssignPendingTerminal(assignTerminalInDto, terminal);
           }
 

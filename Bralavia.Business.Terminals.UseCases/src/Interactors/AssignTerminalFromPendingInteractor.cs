@@ -6,6 +6,7 @@ using Bralavia.Business.Terminal.Filters.Filters;
 using Bralavia.Business.Terminal.Interfaces.Dtos;
 using Bralavia.Business.Terminal.Interfaces.Dtos.Internal;
 using Bralavia.Business.Terminal.Interfaces.Interfaces;
+using Bralavia.Business.Terminals.Domain.Enums;
 using Bralavia.Business.Terminals.UseCases.Interfaces;
 using Bralavia.Business.Terminals.UseCases.Mappers;
 using Bralavia.Core.ExtensionMethods;
@@ -62,8 +63,8 @@ namespace Bralavia.Business.Terminals.UseCases.Interactors
             // the record is found by either field under the same value.
             terminal.SerialNumber = assignTerminalInDto.SerialNumber;
             terminal.ExternalId = assignTerminalInDto.SerialNumber;
-            terminal.Status = 0;
-            terminal.TerminalType = 5;
+            terminal.Status = (int)TerminalStatusType.ACTIVE;
+            terminal.TerminalType = (int)TerminalTypes.SasHost;
             // When the terminal is missing, result stays false and the missing key is thrown
             // below; a failed transaction gives a 500.
             result = this.ExecuteAssignPendingTerminal(assignTerminalInDto, terminal);
