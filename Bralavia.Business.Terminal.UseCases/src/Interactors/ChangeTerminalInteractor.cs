@@ -3,6 +3,8 @@ using System.Linq;
 using System.Net;
 using Bralavia.Business.Common.UseCases.Interfaces;
 using Bralavia.Business.Common.UseCases.Mappers;
+using Bralavia.Business.Terminal.Domain.Constants;
+using Bralavia.Business.Terminal.Domain.Enums;
 using Bralavia.Business.Terminal.Interfaces.Dtos;
 using Bralavia.Business.Terminal.Interfaces.Dtos.Internal;
 using Bralavia.Business.Terminal.Interfaces.Interfaces;
@@ -68,12 +70,12 @@ namespace Bralavia.Business.Terminal.UseCases.Interactors
 
                 if(changeTerminalInDto.Status == int.MinValue)
                 {
-                    changeTerminalInDto.Status = 3;
+                    changeTerminalInDto.Status = (int)TerminalStatus.STATUS_PENDING;
                 }
 
                 if (changeTerminalInDto.TerminalType == int.MinValue)
                 {
-                    changeTerminalInDto.TerminalType = -2;
+                    changeTerminalInDto.TerminalType = (int)TerminalTypes.ExternalNotAssigned;
                 }
 
 
