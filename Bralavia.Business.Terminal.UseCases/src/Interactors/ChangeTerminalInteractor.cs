@@ -116,7 +116,7 @@ namespace Bralavia.Business.Terminal.UseCases.Interactors
                     // caller gets all the problems at once.
                     foreach (ValidationResult error in errors)
                     {
-                        _builder.AddMessageError("400", error.Message);
+                        _builder.AddMessageError(((int)TerminalActionResult.COMMON_ERROR_400).ToString(), error.Message);
                     }
                     _builder.AddHttpStatusCode(HttpStatusCode.BadRequest);
                 }
@@ -135,7 +135,7 @@ namespace Bralavia.Business.Terminal.UseCases.Interactors
             catch (Exception)
             {
                 _builder.AddHttpStatusCode(HttpStatusCode.InternalServerError);
-                _builder.AddMessageError("500", Resource.String("STR_BRALAVIA_BUSINESS_TERMINAL_UNEXPECTED_ERROR"));
+                _builder.AddMessageError(((int)TerminalActionResult.COMMON_ERROR_500).ToString(), Resource.String("STR_BRALAVIA_BUSINESS_TERMINAL_UNEXPECTED_ERROR"));
             }
 
             return _builder.Create();
