@@ -61,10 +61,10 @@ namespace Bralavia.Business.Terminal.UseCases.Interactors
       {
         // ToList reads the repository once, so Any and the mapping see the same rows. A null
         // sequence throws here and becomes a 500.
-        List<TerminalRepositoryDto> terminal = _terminalRepository.GetTerminalList(criteria).ToList();
-        if (terminal.Any())
+        List<TerminalRepositoryDto> terminals = _terminalRepository.GetTerminalList(criteria).ToList();
+        if (terminals.Any())
         {
-          List<GetTerminalListOutDto> result = _domainToOutDtoMapper.Map(terminal);
+          List<GetTerminalListOutDto> result = _domainToOutDtoMapper.Map(terminals);
           // Each mapped item is added to the builder as a separate value.
           result.ForEach(t => _builder.AddValue(t));
           _builder.AddMessage(Resource.String("STR_BRALAVIA_BUSINESS_TERMINAL_DATA_RETRIEVED_OK"));
