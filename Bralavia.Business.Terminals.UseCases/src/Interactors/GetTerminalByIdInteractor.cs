@@ -53,10 +53,10 @@ namespace Bralavia.Business.Terminals.UseCases.Interactors
                 // An empty list means every rule passed.
                 if (!validationResult.Any())
                 {
-                    TerminalRepositoryDto timeSlot = _terminalRepository.GetTerminalById(criteria);
-                    if (timeSlot != null)
+                    TerminalRepositoryDto terminal = _terminalRepository.GetTerminalById(criteria);
+                    if (terminal != null)
                     {
-                        GetTerminalOutDto queryResult = _domainToOutDtoMapper.Map(timeSlot);
+                        GetTerminalOutDto queryResult = _domainToOutDtoMapper.Map(terminal);
                         _builder.AddValue(queryResult);
                         _builder.AddMessage("data was retrieved sucessfully");
                     }
