@@ -77,8 +77,7 @@ namespace Bralavia.Business.Terminals.UseCases.Interactors
                     {
                         // The second argument is passed as null. The repository returns false when
                         // the update did not happen.
-                        var result = _terminalRepository.UpdateExternalRequestIdTerminal(terminalToUpdate, null);
-                        if (result)
+                        if (_terminalRepository.UpdateExternalRequestIdTerminal(terminalToUpdate, null))
                         {
                             _builder.AddHttpStatusCode(HttpStatusCode.NoContent);
                             _builder.AddMessage("external request Id was updated successfully");

@@ -77,8 +77,7 @@ namespace Bralavia.Business.Terminals.UseCases.Interactors
                         terminal.IsoCode = _generalParamServices.GetString("RegionalOptions", "CurrencyISOCode", "USD");
                         // The null second argument is passed through to the repository. A false
                         // result becomes a 500 response.
-                        var result = _terminalRepository.UpdateTerminal(terminal, null);
-                        if (result)
+                        if (_terminalRepository.UpdateTerminal(terminal, null))
                         {
                             _builder.AddHttpStatusCode(HttpStatusCode.NoContent);
                             _builder.AddMessage("data was updated successfully");
