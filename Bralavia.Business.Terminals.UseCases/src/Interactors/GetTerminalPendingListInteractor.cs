@@ -38,10 +38,10 @@ namespace Bralavia.Business.Terminals.UseCases.Interactors
       {
         // The sequence is not materialised: Any and Map each enumerate it, which may run a lazy
         // repository query twice.
-        IEnumerable<TerminalPendingRepositoryDto> listTerminalRepository = this._terminalPendingRepository.GetTerminalPendingList(data);
-        if (listTerminalRepository.Any())
+        IEnumerable<TerminalPendingRepositoryDto> listTerminalPendingRepository = this._terminalPendingRepository.GetTerminalPendingList(data);
+        if (listTerminalPendingRepository.Any())
         {
-          IEnumerable<GetTerminalPendingOutDto> terminalPendingList = this._domainToOutDtoMapper.Map(listTerminalRepository);
+          IEnumerable<GetTerminalPendingOutDto> terminalPendingList = this._domainToOutDtoMapper.Map(listTerminalPendingRepository);
           // The whole mapped sequence is added as a single value.
           builder.AddValue(terminalPendingList);
           builder.AddMessage("data was retrieved sucessfully");
