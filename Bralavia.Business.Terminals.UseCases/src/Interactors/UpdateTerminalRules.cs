@@ -5,7 +5,7 @@ using Bralavia.Business.Terminals.UseCases.Validators;
 namespace Bralavia.Business.Terminals.UseCases.Interactors
 {
     /// <summary>
-    /// Validation rules for a terminal update. The base Rules class is not shown; each rule is a
+    /// Validation rules for a terminal update. Each rule is a
     /// predicate on the DTO paired with the message reported when it fails.
     /// </summary>
     public class UpdateTerminalRules : Rules<UpdateRequestExternalIdTerminalInDto>
