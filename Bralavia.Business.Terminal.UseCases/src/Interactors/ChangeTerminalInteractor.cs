@@ -3,6 +3,8 @@ using System.Linq;
 using System.Net;
 using Bralavia.Business.Common.UseCases.Interfaces;
 using Bralavia.Business.Common.UseCases.Mappers;
+using Bralavia.Business.Terminal.Domain.Constants;
+using Bralavia.Business.Terminal.Domain.Enums;
 using Bralavia.Business.Terminal.Interfaces.Dtos;
 using Bralavia.Business.Terminal.Interfaces.Dtos.Internal;
 using Bralavia.Business.Terminal.Interfaces.Interfaces;
@@ -68,12 +70,12 @@ namespace Bralavia.Business.Terminal.UseCases.Interactors
 
                 if(changeTerminalInDto.Status == int.MinValue)
                 {
-                    changeTerminalInDto.Status = 3;
+                    changeTerminalInDto.Status = (int)TerminalStatus.STATUS_PENDING;
                 }
 
                 if (changeTerminalInDto.TerminalType == int.MinValue)
                 {
-                    changeTerminalInDto.TerminalType = -2;
+                    changeTerminalInDto.TerminalType = (int)TerminalTypes.ExternalNotAssigned;
                 }
 
 
@@ -114,7 +116,7 @@ namespace Bralavia.Business.Terminal.UseCases.Interactors
                     // caller gets all the problems at once.
                     foreach (ValidationResult error in errors)
                     {
-                        _builder.AddMessageError("400", error.Message);
+                        _builder.AddMessageError(((int)TerminalActionResult.COMMON_ERROR_400).ToString(), error.Message);
                     }
                     _builder.AddHttpStatusCode(HttpStatusCode.BadRequest);
                 }
@@ -133,7 +135,7 @@ namespace Bralavia.Business.Terminal.UseCases.Interactors
             catch (Exception)
             {
                 _builder.AddHttpStatusCode(HttpStatusCode.InternalServerError);
-                _builder.AddMessageError("500", Resource.String("STR_BRALAVIA_BUSINESS_TERMINAL_UNEXPECTED_ERROR"));
+                _builder.AddMessageError(((int)TerminalActionResult.COMMON_ERROR_500).ToString(), Resource.String("STR_BRALAVIA_BUSINESS_TERMINAL_UNEXPECTED_ERROR"));
             }
 
             return _builder.Create();
