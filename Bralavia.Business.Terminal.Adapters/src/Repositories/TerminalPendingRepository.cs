@@ -239,11 +239,8 @@ SELECT tp_id as Id
             return resCount > 0;
         }
 
-        /// <summary>
-        /// The sqlToDelete parameter actually carries the INSERT statement.
-        /// </summary>
         private static int InsertTerminalPendingExecute(string serialNumber, DateTime reported, string vendorId,
-            string sqlToDelete, IDbTransaction tr)
+            string sqlToInsert, IDbTransaction tr)
         {
             var anonymousParams = new
             {
@@ -253,7 +250,7 @@ SELECT tp_id as Id
             };
 
             return tr.Connection.Execute(
-                sqlToDelete,
+                sqlToInsert,
                 anonymousParams,
                 transaction: tr);
         }
