@@ -800,11 +800,11 @@ SELECT te_terminal_id AS Id
 
         }
 
-        private int ProviderExistsQuery(string ProviderId, IDbTransaction tr)
+        private int ProviderExistsQuery(string providerName, IDbTransaction tr)
         {
             // ExecuteScalar yields the constant 1 when a provider has this name, and 0 when no row
-            // comes back. The parameter holds a provider name despite being called ProviderId.
-            return tr.Connection.ExecuteScalar<int>(ProviderExistsSelect(), new { ProviderName = ProviderId }, transaction: tr);
+            // comes back.
+            return tr.Connection.ExecuteScalar<int>(ProviderExistsSelect(), new { ProviderName = providerName }, transaction: tr);
         }
 
         #endregion
