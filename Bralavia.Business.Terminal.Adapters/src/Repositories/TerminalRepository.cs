@@ -1228,7 +1228,7 @@ SELECT te_terminal_id AS Id
             return NumBoards > 0;
         }
 
-        private string GetTerminalByIdQuery(int terminalId)
+        private string GetTerminalByIdSql(int terminalId)
         {
             StringBuilder strSql = new StringBuilder();
             strSql.AppendLine(" SELECT        TE_TERMINAL_ID                 ");
@@ -1247,13 +1247,13 @@ SELECT te_terminal_id AS Id
 
         /// <summary>
         /// Returns null when no terminal has this id. The columns are read by position, so their
-        /// order must follow GetTerminalByIdQuery.
+        /// order must follow GetTerminalByIdSql.
         /// </summary>
         public GetTerminalByIdResultDto GetTerminalById(int terminalId)
         {
             GetTerminalByIdResultDto terminal = null;
 
-            string sql = GetTerminalByIdQuery(terminalId);
+            string sql = GetTerminalByIdSql(terminalId);
 
             try
             {
