@@ -210,16 +210,12 @@ namespace Bralavia.Business.Terminal.Adapters.Repositories
 
         private IDataReader GetCurrentPlaySessionExecute(long terminalId, string terminalName, IDbTransaction tr)
         {
-            var reader = tr.Connection.ExecuteReader(GetCurrentPlaySessionQuery(), new {TerminalId = terminalId, TerminalName= terminalName}, transaction: tr);
-
-            return reader;
+            return tr.Connection.ExecuteReader(GetCurrentPlaySessionQuery(), new {TerminalId = terminalId, TerminalName= terminalName}, transaction: tr);
         }
         
         private IDataReader GetTerminalExecute(long terminalId, string terminalName, IDbTransaction tr)
         {
-            var reader = tr.Connection.ExecuteReader(GetTerminalQuery(), new {TerminalId = terminalId, TerminalName= terminalName}, transaction: tr);
-
-            return reader;
+            return tr.Connection.ExecuteReader(GetTerminalQuery(), new {TerminalId = terminalId, TerminalName= terminalName}, transaction: tr);
         }
     }
 }
