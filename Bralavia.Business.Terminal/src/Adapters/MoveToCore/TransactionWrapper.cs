@@ -27,7 +27,7 @@ namespace Bralavia.Business.Terminal.Adapters.MoveToCore
             // A second call reuses the open transaction and keeps the queued operations.
             if (_transaction == null)
             {
-                _connection = ((IConnectionAdapter)ConnectionAdapter).Connection();
+                _connection = ConnectionAdapter.Connection();
                 _transaction = _connection.BeginTransaction();
                 _operations = new List<Func<bool>>();
             }
