@@ -1,3 +1,5 @@
+using Bralavia.Business.Terminal.Domain.Constants;
+using Bralavia.Business.Terminal.Domain.Enums;
 using Bralavia.Core.Interfaces.Filters;
 
 namespace Bralavia.Business.Terminal.Filters.Filters
@@ -7,8 +9,8 @@ namespace Bralavia.Business.Terminal.Filters.Filters
         /// <summary>
         /// These defaults always apply unless set to null, e.g. status = 3.
         /// </summary>
-        public int? TerminalType { get; set; } = -2;
-        public int? Status { get; set; } = 3;
+        public int? TerminalType { get; set; } = (int)TerminalTypes.ExternalNotAssigned;
+        public int? Status { get; set; } = (int)TerminalStatus.STATUS_PENDING;
         public int? Id { get; set; }
         public string ExternalRequestId { get; set; }
         public string Like_Name { get; set; }
