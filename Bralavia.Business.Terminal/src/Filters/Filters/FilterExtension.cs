@@ -34,36 +34,36 @@ namespace Bralavia.Business.Terminal.Filters.Filters
                 var value = pi.GetValue(filter, null);
                 // Column names are the lowercased property names, with the prefix removed when it
                 // is a known operator.
-                string piLower = pi.Name.ToLower();
-                var prop = piLower.Split('_')[0];
+                string column = pi.Name.ToLower();
+                var prefix = column.Split('_')[0];
 
                 // Null values are skipped, except Is_ properties, which always produce a NULL
                 // test.
-                if (value != null || prop == "is")
+                if (value != null || prefix == "is")
                 {
-                    if (operations.TryGetValue(prop, out string operation))
+                    if (operations.TryGetValue(prefix, out string operation))
                     {
-                        piLower = string.Join("_", piLower.Split('_').Skip(1));
+                        column = string.Join("_", column.Split('_').Skip(1));
                     }
                     else
                     {
                         operation = " = ";
                     }
 
-                    if (prop == "like")
+                    if (prefix == "like")
                     {
                         // The value stays a parameter; the wildcards are concatenated in SQL.
-                        conditions.Add($"{piLower}{operation} '%' + @{pi.Name} + '%'");
+                        conditions.Add($"{column}{operation} '%' + @{pi.Name} + '%'");
                     }
-                    else if (prop == "is")
+                    else if (prefix == "is")
                     {
                         // A failed parse leaves result false, giving "IS Not NULL".
                         bool.TryParse(value.ToString(), out bool result);
-                        conditions.Add($"{piLower}{operation}{(result ? string.Empty : "Not ")} NULL");
+                        conditions.Add($"{column}{operation}{(result ? string.Empty : "Not ")} NULL");
                     }
                     else
                     {
-                        conditions.Add($"{piLower}{operation}@{pi.Name}");
+                        conditions.Add($"{column}{operation}@{pi.Name}");
                     }
                 }
 
