@@ -800,11 +800,11 @@ SELECT te_terminal_id AS Id
 
         }
 
-        private int ProviderExistsQuery(string ProviderId, IDbTransaction tr)
+        private int ProviderExistsQuery(string providerName, IDbTransaction tr)
         {
             // ExecuteScalar yields the constant 1 when a provider has this name, and 0 when no row
-            // comes back. The parameter holds a provider name despite being called ProviderId.
-            return tr.Connection.ExecuteScalar<int>(ProviderExistsSelect(), new { ProviderName = ProviderId }, transaction: tr);
+            // comes back.
+            return tr.Connection.ExecuteScalar<int>(ProviderExistsSelect(), new { ProviderName = providerName }, transaction: tr);
         }
 
         #endregion
@@ -1228,7 +1228,7 @@ SELECT te_terminal_id AS Id
             return NumBoards > 0;
         }
 
-        private string GetTerminalByIdQuery(int terminalId)
+        private string GetTerminalByIdSql(int terminalId)
         {
             StringBuilder strSql = new StringBuilder();
             strSql.AppendLine(" SELECT        TE_TERMINAL_ID                 ");
@@ -1247,13 +1247,13 @@ SELECT te_terminal_id AS Id
 
         /// <summary>
         /// Returns null when no terminal has this id. The columns are read by position, so their
-        /// order must follow GetTerminalByIdQuery.
+        /// order must follow GetTerminalByIdSql.
         /// </summary>
         public GetTerminalByIdResultDto GetTerminalById(int terminalId)
         {
             GetTerminalByIdResultDto terminal = null;
 
-            string sql = GetTerminalByIdQuery(terminalId);
+            string sql = GetTerminalByIdSql(terminalId);
 
             try
             {
