@@ -22,7 +22,7 @@ using Bralavia.Core.Adapters.Enums;
 using Bralavia.Core.Adapters.Interfaces;
 using Bralavia.Core.Infrastructure.Services;
 
-using CoreInterfaces = Bralavia.Business.Terminal.Interfaces.Interfaces;
+using TerminalInterfaces = Bralavia.Business.Terminal.Interfaces.Interfaces;
 using Bralavia.Business.Common.Interfaces;
 using Bralavia.Business.Common.Interfaces.Dtos;
 using Bralavia.Core.UseCases.Interfaces;
@@ -47,9 +47,9 @@ namespace Bralavia.Business.Terminals
             { ModuleSegments.UseCases, new Dependencies(new Dictionary<System.Type, System.Type>
                                                         {
                                                             {typeof(IGeneralParamServices), typeof(GeneralParamServices)},
-                                                            {typeof(CoreInterfaces.ITerminalRepository), typeof(TerminalRepository)},
-                                                            {typeof(CoreInterfaces.ITerminalCommonServices), typeof(TerminalCommonServices)},
-                                                            {typeof(CoreInterfaces.ITransactionWrapper), typeof(TransactionWrapper)},
+                                                            {typeof(TerminalInterfaces.ITerminalRepository), typeof(TerminalRepository)},
+                                                            {typeof(TerminalInterfaces.ITerminalCommonServices), typeof(TerminalCommonServices)},
+                                                            {typeof(TerminalInterfaces.ITransactionWrapper), typeof(TransactionWrapper)},
                                                             {typeof(IRules<TerminalByIdFilter>), typeof(GetTerminalByIdRules)},
                                                             {typeof(IRules<InsertTerminalInDto>), typeof(InsertTerminalRules)},
                                                             {typeof(IRules<UpdateRequestExternalIdTerminalInDto>), typeof(UpdateTerminalRules)},
@@ -74,7 +74,7 @@ namespace Bralavia.Business.Terminals
                                                         })},
             { ModuleSegments.Common, new Dependencies(new Dictionary<System.Type, System.Type>
                                                         {
-                                                            {typeof(CoreInterfaces.ITerminalPendingRepository), typeof(TerminalPendingRepository)},
+                                                            {typeof(TerminalInterfaces.ITerminalPendingRepository), typeof(TerminalPendingRepository)},
                                                             {typeof(ITerminalUIController), typeof(TerminalUIController)},
                                                             {typeof(IInteractorRequestHandler<AssignTerminalFromPendingInDto, bool>), typeof(AssignTerminalFromPendingInteractor)},
                                                             {typeof(IInteractorRequestHandler<ICriteria<IFilter, IOption>, IEnumerable<GetTerminalPendingOutDto>>), typeof(GetTerminalPendingListInteractor)},
@@ -85,7 +85,7 @@ namespace Bralavia.Business.Terminals
                                                         {
                                                             {typeof(ITerminalController), typeof(TerminalController)},
                                                             {typeof(ITerminalPublicAPIController), typeof(TerminalPublicAPIController)},
-                                                            {typeof(CoreInterfaces.IPlaySessionRepository), typeof(PlaySessionRepository)},
+                                                            {typeof(TerminalInterfaces.IPlaySessionRepository), typeof(PlaySessionRepository)},
                                                             {typeof(IRules<ReserveTerminalInDto>), typeof(ReserveTerminalRules)},
                                                             {typeof(IValidations<ReserveTerminalInDto>), typeof(ReserveTerminalValidations)},
                                                             {typeof(IRules<GetTerminalByIdInDto>), typeof(PublicGetTerminalByIdRules)},
@@ -100,7 +100,7 @@ namespace Bralavia.Business.Terminals
                                                             { typeof(IWebRequestValidator), typeof(WebRequestValidator)},
                                                             { typeof(ISiteRepository), typeof(SiteRepository)},
                                                             { typeof(IGeneralParamServices), typeof(GeneralParamServices)},
-                                                            { typeof(CoreInterfaces.ITerminalRepository), typeof(TerminalRepository)},
+                                                            { typeof(TerminalInterfaces.ITerminalRepository), typeof(TerminalRepository)},
 
                                                             { typeof(IInteractorRequestHandler<WebRequestInDto,GetTerminalOutDto>), typeof(MultiSiteWebRequestInteractor<GetTerminalOutDto>) },
                                                             { typeof(IInteractorRequestHandler<WebRequestInDto,GetTerminalListOutDto>), typeof(MultiSiteWebRequestInteractor<GetTerminalListOutDto>) },
