@@ -69,7 +69,7 @@ namespace Bralavia.Business.Terminals.Adapters.Repositories
         /// </summary>
         private Dictionary<int, string> GetCatalogDiccionay(CatalogSystemType type)
         {
-            Dictionary<int, string> parameters = new Dictionary<int, string>();
+            Dictionary<int, string> dictionary = new Dictionary<int, string>();
             Catalog terminalCatalog = new Catalog();
             List<Catalog.Catalog_Item> types = new List<Catalog.Catalog_Item>();
 
@@ -84,14 +84,14 @@ namespace Bralavia.Business.Terminals.Adapters.Repositories
                 throw ex;
             }
 
-            foreach (var contractType in types)
+            foreach (var item in types)
             {
                 // CatalogItemId is cast to int because the dictionary keys are int. Values outside
                 // the int range would not map as intended.
-                parameters.Add((int)contractType.CatalogItemId, contractType.Name);
+                dictionary.Add((int)item.CatalogItemId, item.Name);
             }
 
-            return parameters;
+            return dictionary;
         }
 
         /// <summary>
