@@ -148,12 +148,12 @@ namespace Bralavia.Business.Terminals.Tests
             var serialNumber = Module.NewId();
 
             var (status, body) = Module.Post("/TerminalPendingRepository/InsertTerminalPending",
-                "{\"serialNumber\":\"" + serialNumber + "\",\"reported\":\"2024-05-01T10:00:00\",\"vendorId\":\"VEN-W6\"}");
+                "{\"serialNumber\":\"" + serialNumber + "\",\"reported\":\"2024-05-01T10:00:00\",\"vendorId\":\"VEN-HTTP\"}");
 
             Assert.Equal(HttpStatusCode.OK, status);
             Assert.Equal("true", body);
             Assert.Equal(1, Module.Scalar<long>(
-                "SELECT count(*) FROM terminals_pending WHERE tp_serial_number = @serialNumber AND tp_vendor_id = 'VEN-W6' AND tp_reported = '2024-05-01 10:00:00'",
+                "SELECT count(*) FROM terminals_pending WHERE tp_serial_number = @serialNumber AND tp_vendor_id = 'VEN-HTTP' AND tp_reported = '2024-05-01 10:00:00'",
                 new { serialNumber }));
         }
 
