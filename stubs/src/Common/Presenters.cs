@@ -1,4 +1,4 @@
-// Stand-in for the host's data-table presenter (Bralavia.Business.Common), not used by this module.
+// Stand-in for the host's data-table presenter (Bralavia.Business.Common): Init registers it, nothing calls it.
 using Bralavia.Business.Common.Interfaces;
 
 namespace Bralavia.Business.Common.Interfaces
