@@ -18,7 +18,7 @@ namespace Bralavia.Business.Terminals.Tests
                 .Handle(new CurrentPlaySessionInDto { IdType = idType, IdValue = idValue });
         }
 
-        /// <summary>A terminal on bank 1 whose external and floor ids are ext; with an account, an open play session of it.</summary>
+        /// <summary>A terminal on bank 1 whose external id is ext and floor id floorId (ext when none); with an account, an open play session of it.</summary>
         private static int Terminal(string ext, string floorId = null, long? account = null)
         {
             var id = Module.Scalar<int>(
