@@ -56,7 +56,7 @@ namespace Bralavia.Business.Terminals.Tests
             Assert.Equal(HttpStatusCode.NoContent, unknown.StatusCode);
             Assert.Null(unknown.Value);
             Assert.Equal(HttpStatusCode.BadRequest, empty.StatusCode);
-            Assert.Equal("STR_BRALAVIA_BUSINESS_TERMINAL_SERIAL_NUMBER_LENGTH", empty.Messages.Single(m => m.IsError && m.Code == "400").Value);
+            Assert.Equal("STR_BRALAVIA_BUSINESS_TERMINAL_SERIAL_NUMBER_LENGTH", empty.Messages.Single(m => m.IsError && m.Code == ((int)HttpStatusCode.BadRequest).ToString()).Value);
         }
 
         [Fact]
@@ -148,12 +148,12 @@ namespace Bralavia.Business.Terminals.Tests
             var serialNumber = Module.NewId();
 
             var (status, body) = Module.Post("/TerminalPendingRepository/InsertTerminalPending",
-                "{\"serialNumber\":\"" + serialNumber + "\",\"reported\":\"2024-05-01T10:00:00\",\"vendorId\":\"VEN-W6\"}");
+                "{\"serialNumber\":\"" + serialNumber + "\",\"reported\":\"2024-05-01T10:00:00\",\"vendorId\":\"VEN-HTTP\"}");
 
             Assert.Equal(HttpStatusCode.OK, status);
             Assert.Equal("true", body);
             Assert.Equal(1, Module.Scalar<long>(
-                "SELECT count(*) FROM terminals_pending WHERE tp_serial_number = @serialNumber AND tp_vendor_id = 'VEN-W6' AND tp_reported = '2024-05-01 10:00:00'",
+                "SELECT count(*) FROM terminals_pending WHERE tp_serial_number = @serialNumber AND tp_vendor_id = 'VEN-HTTP' AND tp_reported = '2024-05-01 10:00:00'",
                 new { serialNumber }));
         }
 
