@@ -52,9 +52,9 @@ namespace Bralavia.Business.Terminal.Adapters.Services
         }
 
         /// <summary>
-        /// TITO behaviour applies either in Mico3 or when the system mode is TITO (1).
+        /// TITO behaviour applies either in Mico3 or when the system mode value is 1.
         /// </summary>
-        public bool IsTITOBehaviour() => IsMico3() || SystemMode() == (int)WELVOLIA.Common.SYSTEM_MODE.TITO;
+        public bool IsTITOBehaviour() => IsMico3() || SystemMode() == 1;
 
         public Dictionary<int, string> GetContractTypes()
         {
