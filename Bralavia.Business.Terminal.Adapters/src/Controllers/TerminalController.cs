@@ -13,19 +13,18 @@ namespace Bralavia.Business.Terminal.Adapters.Controllers
     {
         private readonly IInteractorRequestHandler<ICriteria<IFilter, IOption>, GetTerminalOutDto> _getTerminalById;
         private readonly IInteractorRequestHandler<ICriteria<IFilter, IOption>, GetTerminalListOutDto> _getTerminalList;
+        private readonly IInteractorRequestHandler<InsertTerminalInDto, InsertTerminalOutDto> _insertTerminal;
         /// <summary>
         /// The update handler takes UpdateRequestExternalIdTerminalInDto. That type is distinct
         /// from the UpdateExternalRequestIdTerminalInDto used by the separate external-request-id
         /// update, so keep the two from being swapped when wiring.
         /// </summary>
-        private readonly IInteractorRequestHandler<InsertTerminalInDto, InsertTerminalOutDto> _insertTerminal;
         private readonly IInteractorRequestHandler<UpdateRequestExternalIdTerminalInDto, UpdateTerminalOutDto> _updateTerminal;
         private readonly IInteractorRequestHandler<ChangeTerminalInDto, ChangeTerminalOutDto> _changeTerminal;
         private readonly IInteractorRequestHandler<UpdateExternalRequestIdTerminalInDto, UpdateExternalRequestIdTerminalOutDto> _updateExternalRequestIdTerminal;
 
         /// <summary>
-        /// The constructor parameter order differs from the field order; injection binds by type,
-        /// so reordering parameters does not change behaviour.
+        /// Injection binds by type, so reordering parameters does not change behaviour.
         /// </summary>
         public TerminalController(
             IInteractorRequestHandler<ICriteria<IFilter, IOption>, GetTerminalOutDto> getTerminalById,

@@ -752,8 +752,7 @@ SELECT te_terminal_id AS Id
 
 ";
 
-            // The optional IOption controls how the columns of this base query are renamed or
-            // wrapped. Passing null keeps the base query's aliases.
+            // The optional IOption sets the row limit of the wrapped query; null means no limit.
             return FilterExtension.WrapWithLimit(sqlBase, option); 
         }
 

@@ -13,7 +13,7 @@ namespace Bralavia.Business.Terminal.UseCases.Validators
     IValidator<T> AddRule(Func<T, Boolean> validationRule);
 
     /// <summary>
-    /// The boolean lets a rule be added conditionally, based on the argument's name.
+    /// The boolean lets a rule be added conditionally: false leaves it out.
     /// </summary>
     IValidator<T> AddRule(Func<T, Boolean> validationRule, bool addRule, string message);
 

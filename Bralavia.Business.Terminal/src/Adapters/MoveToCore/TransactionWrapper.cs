@@ -31,7 +31,7 @@ namespace Bralavia.Business.Terminal.Adapters.MoveToCore
                 _transaction = _connection.BeginTransaction();
                 _operations = new List<Func<bool>>();
             }
-            return this; ;
+            return this;
         }
 
         /// <summary>
