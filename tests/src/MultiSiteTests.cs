@@ -1,7 +1,6 @@
 using System.Linq;
 using System.Net;
 using System.Text.Json;
-using Bralavia.Business.Common.Enums;
 using Bralavia.Business.Common.Interfaces.Dtos;
 using Bralavia.Business.Terminal.Filters.Filters;
 using Bralavia.Business.Terminal.Interfaces.Controllers;
@@ -83,11 +82,11 @@ namespace Bralavia.Business.Terminals.Tests
 
             var noSite = controller.GetTerminalById(Request("TerminalController", "GetTerminalById", body, 0));
             Assert.Equal(HttpStatusCode.BadRequest, noSite.StatusCode);
-            Assert.Equal(((int)MultiSiteResult.BadRequest).ToString(), noSite.Messages.Single(m => m.IsError).Code);
+            Assert.Equal("400", noSite.Messages.Single(m => m.IsError).Code);
 
             var unknown = controller.GetTerminalById(Request("TerminalController", "GetTerminalById", body, 987654));
             Assert.Equal(HttpStatusCode.NotFound, unknown.StatusCode);
-            Assert.Equal(((int)MultiSiteResult.SiteNotFound).ToString(), unknown.Messages.Single(m => m.IsError).Code);
+            Assert.Equal("404", unknown.Messages.Single(m => m.IsError).Code);
         }
     }
 }

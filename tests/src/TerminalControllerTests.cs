@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Net;
-using Bralavia.Business.Terminal.Domain.Constants;
 using Bralavia.Business.Terminal.Filters.Filters;
 using Bralavia.Business.Terminal.Interfaces.Controllers;
 using Bralavia.Business.Terminal.Interfaces.Dtos;
@@ -234,10 +233,10 @@ namespace Bralavia.Business.Terminals.Tests
             var id = Module.NewId();
             int terminalId = Stored(id, "Retire " + id);
             var lateDate = Request<UpdateRequestExternalIdTerminalInDto>(id, "Retire " + id);
-            lateDate.Status = (int)TerminalStatus.STATUS_RETIRED;
+            lateDate.Status = 2;
             lateDate.RetirementDate = DateTime.Now.AddDays(3);
             var retire = Request<UpdateRequestExternalIdTerminalInDto>(id, "Retire " + id);
-            retire.Status = (int)TerminalStatus.STATUS_RETIRED;
+            retire.Status = 2;
 
             var tooLate = Controller.UpdateTerminal(lateDate);
             // The rule counts the sessions from one day after today's opening on.
@@ -252,7 +251,7 @@ namespace Bralavia.Business.Terminals.Tests
             Assert.Equal(HttpStatusCode.BadRequest, played.StatusCode);
             Assert.Equal("STR_BRALAVIA_BUSINESS_TERMINAL_DATE_GREATER_THAN_LAST_PLAY_SESSION", played.Messages.Single().Value);
             Assert.Equal(HttpStatusCode.OK, retired.StatusCode);
-            Assert.Equal((int)TerminalStatus.STATUS_RETIRED, Module.Scalar<int>("SELECT te_status FROM terminals WHERE te_terminal_id = @TerminalId", new { TerminalId = terminalId }));
+            Assert.Equal(2, Module.Scalar<int>("SELECT te_status FROM terminals WHERE te_terminal_id = @TerminalId", new { TerminalId = terminalId }));
         }
     }
 }

@@ -56,7 +56,7 @@ namespace Bralavia.Business.Terminals.Tests
             Assert.Equal(HttpStatusCode.NoContent, unknown.StatusCode);
             Assert.Null(unknown.Value);
             Assert.Equal(HttpStatusCode.BadRequest, empty.StatusCode);
-            Assert.Equal("STR_BRALAVIA_BUSINESS_TERMINAL_SERIAL_NUMBER_LENGTH", empty.Messages.Single(m => m.IsError && m.Code == ((int)HttpStatusCode.BadRequest).ToString()).Value);
+            Assert.Equal("STR_BRALAVIA_BUSINESS_TERMINAL_SERIAL_NUMBER_LENGTH", empty.Messages.Single(m => m.IsError && m.Code == "400").Value);
         }
 
         [Fact]

@@ -3,7 +3,6 @@ using System.Net;
 using Bralavia.Business.Terminal.Interfaces.Controllers;
 using Bralavia.Business.Terminal.Interfaces.Dtos;
 using Bralavia.Core.UseCases.Interfaces;
-using WELVOLIA.Common;
 using Xunit;
 
 namespace Bralavia.Business.Terminals.Tests
@@ -56,7 +55,7 @@ namespace Bralavia.Business.Terminals.Tests
             var refused = Controller.ReserveTerminal(new ReserveTerminalInDto { TerminalId = id, AccountId = 3 });
             Assert.Equal(HttpStatusCode.InternalServerError, refused.StatusCode);
             var error = Assert.Single(refused.Messages);
-            Assert.Equal(((int)TerminalReservation.ReserveTerminalResult.TERMINAL_ALREADY_RESERVED).ToString(), error.Code);
+            Assert.Equal("2", error.Code);
             Assert.Equal("The terminal is already reserved", error.Value);
             Assert.Equal(2L, Module.Scalar<long>("SELECT trs_account_id FROM terminal_reservations WHERE trs_terminal_id = @id", new { id }));
 
@@ -91,9 +90,9 @@ namespace Bralavia.Business.Terminals.Tests
             var unknown = Controller.GetCurrentPlaySession(new GetCurrentPlaySessionInDto { TerminalName = Module.NewId() });
             var noActivity = Controller.GetCurrentPlaySession(new GetCurrentPlaySessionInDto { TerminalId = idle });
 
-            Assert.Equal((HttpStatusCode.BadRequest, ((int)TerminalActionResult.MISSING_MANDATORY_FIELDS).ToString()), (missing.StatusCode, Assert.Single(missing.Messages).Code));
-            Assert.Equal((HttpStatusCode.NoContent, ((int)TerminalActionResult.TERMINAL_DONT_EXIST).ToString()), (unknown.StatusCode, Assert.Single(unknown.Messages).Code));
-            Assert.Equal((HttpStatusCode.NoContent, ((int)TerminalActionResult.ACTIVITY_DONT_EXIST).ToString()), (noActivity.StatusCode, Assert.Single(noActivity.Messages).Code));
+            Assert.Equal((HttpStatusCode.BadRequest, "33"), (missing.StatusCode, Assert.Single(missing.Messages).Code));
+            Assert.Equal((HttpStatusCode.NoContent, "66"), (unknown.StatusCode, Assert.Single(unknown.Messages).Code));
+            Assert.Equal((HttpStatusCode.NoContent, "77"), (noActivity.StatusCode, Assert.Single(noActivity.Messages).Code));
         }
 
         [Fact]
@@ -151,10 +150,10 @@ namespace Bralavia.Business.Terminals.Tests
             var unknown = CurrentPlaySessions("externalid", Module.NewId());
             var noActivity = CurrentPlaySessions("externalid", idle);
 
-            Assert.Equal((HttpStatusCode.BadRequest, ((int)TerminalActionResult.MISSING_MANDATORY_FIELDS).ToString()), (zero.StatusCode, Assert.Single(zero.Messages).Code));
-            Assert.Equal((HttpStatusCode.BadRequest, ((int)TerminalActionResult.MISSING_MANDATORY_FIELDS).ToString()), (noType.StatusCode, Assert.Single(noType.Messages).Code));
-            Assert.Equal((HttpStatusCode.NoContent, ((int)TerminalActionResult.TERMINAL_DONT_EXIST).ToString()), (unknown.StatusCode, Assert.Single(unknown.Messages).Code));
-            Assert.Equal((HttpStatusCode.NoContent, ((int)TerminalActionResult.ACTIVITY_DONT_EXIST).ToString()), (noActivity.StatusCode, Assert.Single(noActivity.Messages).Code));
+            Assert.Equal((HttpStatusCode.BadRequest, "33"), (zero.StatusCode, Assert.Single(zero.Messages).Code));
+            Assert.Equal((HttpStatusCode.BadRequest, "33"), (noType.StatusCode, Assert.Single(noType.Messages).Code));
+            Assert.Equal((HttpStatusCode.NoContent, "66"), (unknown.StatusCode, Assert.Single(unknown.Messages).Code));
+            Assert.Equal((HttpStatusCode.NoContent, "77"), (noActivity.StatusCode, Assert.Single(noActivity.Messages).Code));
         }
     }
 }
